@@ -1,0 +1,7 @@
+namespace tallaViaCommon.Common.EnumType
+{
+    public enum EDbError
+    {
+        DB_CONCURRENCY_ERROR
+    }
+}

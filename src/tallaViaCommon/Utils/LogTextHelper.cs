@@ -1,0 +1,23 @@
+using System;
+using System.IO;
+
+namespace tallaViaCommon.Utils
+{
+    /// <summary>
+    /// Appends a message as one line to the day's log file in dir, creating the folder.
+    /// </summary>
+    public static class LogTextHelper
+    {
+        private static object Lock = new object();
+
+        public static void WriteLog(string dir, string className, string methodName, string msg)
+        {
+            lock (Lock)
+            {
+                Directory.CreateDirectory(dir);
+                File.AppendAllText(Path.Combine(dir, DateTime.Now.ToString("yyyyMMdd") + ".log"),
+                    DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + " " + className + "." + methodName + ": " + msg + Environment.NewLine);
+            }
+        }
+    }
+}
