@@ -34,7 +34,7 @@ namespace SqlServer
             MySqlCommand command = new MySqlCommand(text);
             foreach (DbParameter p in sqlCommand.Parameters)
             {
-                command.Parameters.Add(new MySqlParameter { ParameterName = p.ParameterName, Value = p.Value, DbType = p.DbType, Direction = p.Direction, IsNullable = p.IsNullable, Size = p.Size });
+                command.Parameters.Add(new MySqlParameter { ParameterName = p.ParameterName, Value = p.Value, DbType = p.DbType });
             }
             return CreateCommandDefinition(command);
         }

@@ -8,16 +8,11 @@ namespace tallaViaCommon.Utils
     /// </summary>
     public static class LogTextHelper
     {
-        private static object Lock = new object();
-
         public static void WriteLog(string dir, string className, string methodName, string msg)
         {
-            lock (Lock)
-            {
-                Directory.CreateDirectory(dir);
-                File.AppendAllText(Path.Combine(dir, DateTime.Now.ToString("yyyyMMdd") + ".log"),
-                    DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + " " + className + "." + methodName + ": " + msg + Environment.NewLine);
-            }
+            Directory.CreateDirectory(dir);
+            File.AppendAllText(Path.Combine(dir, DateTime.Now.ToString("yyyyMMdd") + ".log"),
+                DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + " " + className + "." + methodName + ": " + msg + Environment.NewLine);
         }
     }
 }

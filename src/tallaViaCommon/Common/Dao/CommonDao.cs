@@ -30,7 +30,7 @@ namespace tallaViaCommon.Common.Dao
             string sql = "SELECT " + string.Join(", ", GetColumnNames().Select(GetColumnName)) + " FROM " + GetTableName();
             List<object> values = new List<object>();
             List<string> conditions = new List<string>();
-            foreach (KeyValuePair<string, object> pair in param ?? new QueryParam())
+            foreach (KeyValuePair<string, object> pair in param)
             {
                 conditions.Add(GetColumnName(pair.Key) + " = {" + values.Count + "}");
                 values.Add(pair.Value);
