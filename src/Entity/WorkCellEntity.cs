@@ -32,13 +32,13 @@ namespace dradaVia.EXCEL.Entity
         /// </summary>
         public WorkCellEntity(EXCELWorkCell workCell)
         {
-            tallaViaCommon.Utils.EntityPropHelper<WorkCellEntity, EXCELWorkCell>.CopyProp(workCell, this, GetColumnMap());
+            EntityPropHelper<WorkCellEntity, EXCELWorkCell>.CopyProp(workCell, this, GetColumnMap());
         }
 
         public EXCELWorkCell ToOrm()
         {
             EXCELWorkCell workCell = new EXCELWorkCell();
-            tallaViaCommon.Utils.EntityPropHelper<WorkCellEntity, EXCELWorkCell>.CopyProp(this, workCell, GetColumnMap());
+            EntityPropHelper<WorkCellEntity, EXCELWorkCell>.CopyProp(this, workCell, GetColumnMap());
             return workCell;
         }
 

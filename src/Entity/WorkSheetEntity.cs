@@ -32,7 +32,7 @@ namespace dradaVia.EXCEL.Entity
         /// </summary>
         public WorkSheetEntity(EXCELWorkSheet workSheet)
         {
-            tallaViaCommon.Utils.EntityPropHelper<WorkSheetEntity, EXCELWorkSheet>.CopyProp(workSheet, this, GetColumnMap());
+            EntityPropHelper<WorkSheetEntity, EXCELWorkSheet>.CopyProp(workSheet, this, GetColumnMap());
             WorkCells = new List<WorkCellEntity>();
         }
 
@@ -58,7 +58,7 @@ namespace dradaVia.EXCEL.Entity
         public EXCELWorkSheet ToOrm()
         {
             EXCELWorkSheet workSheet = new EXCELWorkSheet();
-            tallaViaCommon.Utils.EntityPropHelper<WorkSheetEntity, EXCELWorkSheet>.CopyProp(this, workSheet, GetColumnMap());
+            EntityPropHelper<WorkSheetEntity, EXCELWorkSheet>.CopyProp(this, workSheet, GetColumnMap());
             return workSheet;
         }
 

@@ -17,7 +17,7 @@ namespace dradaVia.EXCEL.Service
     /// Saves and updates worksheet cells, filling in the parent sheet and workbook names and
     /// workbook id from the sheet row before writing.
     /// </summary>
-    public class WorkCellService:CommonService<WorkCellEntity,ORM.EXCELWorkCell, DbModelExcel>
+    public class WorkCellService:CommonService<WorkCellEntity,EXCELWorkCell, DbModelExcel>
     {
         private static Object Lock = new Object();
         private static WorkCellService Instance = null;
@@ -81,7 +81,7 @@ namespace dradaVia.EXCEL.Service
             catch (DbUpdateConcurrencyException e)
             {
                 msg = e.Message;
-                tallaViaCommon.Utils.LogTextHelper.WriteLog(Resources.LogDir, this.ToString(), "Save", e.Message);
+                LogTextHelper.WriteLog(Resources.LogDir, this.ToString(), "Save", e.Message);
                 return -1;
             }
             catch (Exception ex)
@@ -125,19 +125,19 @@ namespace dradaVia.EXCEL.Service
             {
                 var errorMessages = e.EntityValidationErrors.SelectMany(validationResult => validationResult.ValidationErrors).Select(m => m.ErrorMessage);
                 msg = string.Join(", ", errorMessages);
-                tallaViaCommon.Utils.LogTextHelper.WriteLog(Resources.LogDir, this.ToString(), "Update", msg);
+                LogTextHelper.WriteLog(Resources.LogDir, this.ToString(), "Update", msg);
                 return -1;
             }
             catch (DbUpdateConcurrencyException e)
             {
                 msg = e.Message;
-                tallaViaCommon.Utils.LogTextHelper.WriteLog(Resources.LogDir, this.ToString(), "Update", e.Message);
+                LogTextHelper.WriteLog(Resources.LogDir, this.ToString(), "Update", e.Message);
                 return -1;
             }
             catch (Exception ex)
             {
                 msg = (ex.HResult == unchecked((int)(0x80131501))) ? EDbError.DB_CONCURRENCY_ERROR.ToString() : ex.Message;
-                tallaViaCommon.Utils.LogTextHelper.WriteLog(Resources.LogDir, this.ToString(), "Update", msg);
+                LogTextHelper.WriteLog(Resources.LogDir, this.ToString(), "Update", msg);
                 return -1;
             }
             finally

@@ -17,7 +17,7 @@ namespace dradaVia.EXCEL.Service
     /// Saves and updates worksheets, copying the parent workbook's name onto the sheet before
     /// writing.
     /// </summary>
-    public class WorkSheetService:CommonService<WorkSheetEntity, ORM.EXCELWorkSheet, DbModelExcel>
+    public class WorkSheetService:CommonService<WorkSheetEntity, EXCELWorkSheet, DbModelExcel>
     {
         private static Object Lock = new Object();
         private static WorkSheetService Instance = null;
@@ -78,7 +78,7 @@ namespace dradaVia.EXCEL.Service
             catch (DbUpdateConcurrencyException e)
             {
                 msg = e.Message;
-                tallaViaCommon.Utils.LogTextHelper.WriteLog(Resources.LogDir, this.ToString(), "Save", e.Message);
+                LogTextHelper.WriteLog(Resources.LogDir, this.ToString(), "Save", e.Message);
                 return -1;
             }
             catch (Exception ex)
@@ -118,19 +118,19 @@ namespace dradaVia.EXCEL.Service
             {
                 var errorMessages = e.EntityValidationErrors.SelectMany(validationResult => validationResult.ValidationErrors).Select(m => m.ErrorMessage);
                 msg = string.Join(", ", errorMessages);
-                tallaViaCommon.Utils.LogTextHelper.WriteLog(Resources.LogDir, this.ToString(), "Update", msg);
+                LogTextHelper.WriteLog(Resources.LogDir, this.ToString(), "Update", msg);
                 return -1;
             }
             catch (DbUpdateConcurrencyException e)
             {
                 msg = e.Message;
-                tallaViaCommon.Utils.LogTextHelper.WriteLog(Resources.LogDir, this.ToString(), "Update", e.Message);
+                LogTextHelper.WriteLog(Resources.LogDir, this.ToString(), "Update", e.Message);
                 return -1;
             }
             catch (Exception ex)
             {
                 msg = (ex.HResult == unchecked((int)(0x80131501))) ? EDbError.DB_CONCURRENCY_ERROR.ToString() : ex.Message;
-                tallaViaCommon.Utils.LogTextHelper.WriteLog(Resources.LogDir, this.ToString(), "Update", msg);
+                LogTextHelper.WriteLog(Resources.LogDir, this.ToString(), "Update", msg);
                 return -1;
             }
             finally
