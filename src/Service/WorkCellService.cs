@@ -58,12 +58,12 @@ namespace dradaVia.EXCEL.Service
             {
                 // Looks up the parent sheet by id; if no row matches, the list is empty rather
                 // than an exception being thrown.
-                var workbooksIds = db.EXCELWorkSheets.Where(x => x.id == t.WorkSheetId).Select(x => new { x.id, x.name, x.workbookid, x.workbookname }).ToList();
+                var workSheets = db.EXCELWorkSheets.Where(x => x.id == t.WorkSheetId).Select(x => new { x.id, x.name, x.workbookid, x.workbookname }).ToList();
                 // With no matching sheet the names fall back to empty strings and the workbook id
                 // to 0, and the save still goes ahead with those values.
-                t.WorkSheetName = workbooksIds.Count > 0 ? workbooksIds[0].name : "";
-                t.WorkBookName = workbooksIds.Count > 0 ? workbooksIds[0].workbookname : "";
-                t.WorkBookId = workbooksIds.Count > 0 ? workbooksIds[0].workbookid : 0;
+                t.WorkSheetName = workSheets.Count > 0 ? workSheets[0].name : "";
+                t.WorkBookName = workSheets.Count > 0 ? workSheets[0].workbookname : "";
+                t.WorkBookId = workSheets.Count > 0 ? workSheets[0].workbookid : 0;
                 // The same context used for the lookup is handed to the DAO, so both run on one
                 // connection and are released together in finally.
                 int count = WorkCellDao.GetInstance().Save(t, db);
@@ -114,10 +114,10 @@ namespace dradaVia.EXCEL.Service
             {
                 // Same parent lookup as Save, so an update also refreshes the stored sheet and
                 // workbook names and the workbook id.
-                var workbooksIds = db.EXCELWorkSheets.Where(x => x.id == t.WorkSheetId).Select(x => new { x.id, x.name, x.workbookid, x.workbookname }).ToList();
-                t.WorkSheetName = workbooksIds.Count > 0 ? workbooksIds[0].name : "";
-                t.WorkBookName = workbooksIds.Count > 0 ? workbooksIds[0].workbookname : "";
-                t.WorkBookId = workbooksIds.Count > 0 ? workbooksIds[0].workbookid : 0;
+                var workSheets = db.EXCELWorkSheets.Where(x => x.id == t.WorkSheetId).Select(x => new { x.id, x.name, x.workbookid, x.workbookname }).ToList();
+                t.WorkSheetName = workSheets.Count > 0 ? workSheets[0].name : "";
+                t.WorkBookName = workSheets.Count > 0 ? workSheets[0].workbookname : "";
+                t.WorkBookId = workSheets.Count > 0 ? workSheets[0].workbookid : 0;
                 int count = WorkCellDao.GetInstance().Update(t, db);
                 return count;
             }

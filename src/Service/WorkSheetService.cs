@@ -58,10 +58,10 @@ namespace dradaVia.EXCEL.Service
             {
                 // Looks up the parent workbook by id; only the name is used, and an unknown id
                 // gives an empty list.
-                var workbooksIds = db.EXCELWorkBooks.Where(x => x.id == t.WorkBookId).Select(x=>new { x.id,x.name} ).ToList();
+                var workBooks = db.EXCELWorkBooks.Where(x => x.id == t.WorkBookId).Select(x=>new { x.id,x.name} ).ToList();
                 // A missing workbook leaves the name empty without failing; the WorkBookId itself
                 // is kept as given.
-                t.WorkBookName = workbooksIds.Count>0? workbooksIds[0].name:"";
+                t.WorkBookName = workBooks.Count>0? workBooks[0].name:"";
                 // The lookup context is passed on so the DAO writes through the same context,
                 // which finally disposes.
                 int count = WorkSheetDao.GetInstance().Save(t, db);
@@ -109,8 +109,8 @@ namespace dradaVia.EXCEL.Service
             {
                 // Update re-reads the workbook name so a sheet moved to another workbook picks up
                 // the new name.
-                var workbooksIds = db.EXCELWorkBooks.Where(x => x.id == t.WorkBookId).Select(x => new { x.id, x.name }).ToList();
-                t.WorkBookName = workbooksIds.Count > 0 ? workbooksIds[0].name : "";
+                var workBooks = db.EXCELWorkBooks.Where(x => x.id == t.WorkBookId).Select(x => new { x.id, x.name }).ToList();
+                t.WorkBookName = workBooks.Count > 0 ? workBooks[0].name : "";
                 int count = WorkSheetDao.GetInstance().Update(t, db);
                 return count;
             }
