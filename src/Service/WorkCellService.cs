@@ -66,8 +66,7 @@ namespace dradaVia.EXCEL.Service
                 t.WorkBookId = workSheets.Count > 0 ? workSheets[0].workbookid : 0;
                 // The same context used for the lookup is handed to the DAO, so both run on one
                 // connection and are released together in finally.
-                int count = WorkCellDao.GetInstance().Save(t, db);
-                return count;
+                return WorkCellDao.GetInstance().Save(t, db);
             }
             catch (DbEntityValidationException e)
             {
@@ -118,8 +117,7 @@ namespace dradaVia.EXCEL.Service
                 t.WorkSheetName = workSheets.Count > 0 ? workSheets[0].name : "";
                 t.WorkBookName = workSheets.Count > 0 ? workSheets[0].workbookname : "";
                 t.WorkBookId = workSheets.Count > 0 ? workSheets[0].workbookid : 0;
-                int count = WorkCellDao.GetInstance().Update(t, db);
-                return count;
+                return WorkCellDao.GetInstance().Update(t, db);
             }
             catch (DbEntityValidationException e)
             {

@@ -64,8 +64,7 @@ namespace dradaVia.EXCEL.Service
                 t.WorkBookName = workBooks.Count>0? workBooks[0].name:"";
                 // The lookup context is passed on so the DAO writes through the same context,
                 // which finally disposes.
-                int count = WorkSheetDao.GetInstance().Save(t, db);
-                return count;
+                return WorkSheetDao.GetInstance().Save(t, db);
             }
             catch (DbEntityValidationException e)
             {
@@ -111,8 +110,7 @@ namespace dradaVia.EXCEL.Service
                 // the new name.
                 var workBooks = db.EXCELWorkBooks.Where(x => x.id == t.WorkBookId).Select(x => new { x.id, x.name }).ToList();
                 t.WorkBookName = workBooks.Count > 0 ? workBooks[0].name : "";
-                int count = WorkSheetDao.GetInstance().Update(t, db);
-                return count;
+                return WorkSheetDao.GetInstance().Update(t, db);
             }
             catch (DbEntityValidationException e)
             {
