@@ -84,7 +84,7 @@ namespace dradaVia.EXCEL.Service
             {
                 // An exception whose HResult matches this code is reported as the concurrency enum
                 // name; anything else passes its message through.
-                msg = (ex.HResult == unchecked((int)(0x80131501))) ? EDbError.DB_CONCURRENCY_ERROR.ToString() : ex.Message;
+                msg = (ex.HResult == unchecked((int)0x80131501)) ? EDbError.DB_CONCURRENCY_ERROR.ToString() : ex.Message;
                 LogTextHelper.WriteLog(Resources.LogDir, this.ToString(), "Save", msg);
                 return -1;
             }
@@ -127,7 +127,7 @@ namespace dradaVia.EXCEL.Service
             }
             catch (Exception ex)
             {
-                msg = (ex.HResult == unchecked((int)(0x80131501))) ? EDbError.DB_CONCURRENCY_ERROR.ToString() : ex.Message;
+                msg = (ex.HResult == unchecked((int)0x80131501)) ? EDbError.DB_CONCURRENCY_ERROR.ToString() : ex.Message;
                 LogTextHelper.WriteLog(Resources.LogDir, this.ToString(), "Update", msg);
                 return -1;
             }

@@ -59,7 +59,7 @@ namespace tallaViaCommon.Common.Service
                 }
                 catch (Exception ex)
                 {
-                    msg = (ex.HResult == unchecked((int)(0x80131501))) ? EDbError.DB_CONCURRENCY_ERROR.ToString() : ex.Message;
+                    msg = (ex.HResult == unchecked((int)0x80131501)) ? EDbError.DB_CONCURRENCY_ERROR.ToString() : ex.Message;
                 }
                 LogTextHelper.WriteLog(Resources.LogDir, this.ToString(), methodName, msg);
                 return failed;
